@@ -30,16 +30,13 @@ namespace 汎用 {
     }
 
     private static void HandleException(object sender, UnhandledExceptionEventArgs e) {
-      Exception exception = (Exception)e.ExceptionObject;
-      
-      RuntimeHelper.SetHandlerException(exception);
+      RuntimeHelper.SetHandlerException((Exception)e.ExceptionObject);
     }
 
     static メイン種類() {
       AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(HandleException);
 
-      Assembly asm;
-      asm = Assembly.Load((byte[])rm.GetObject("utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+      Assembly asm = Assembly.Load((byte[])rm.GetObject("utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
       list[asm.FullName] = asm;
 
       asm = Assembly.Load((byte[])rm.GetObject("Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
